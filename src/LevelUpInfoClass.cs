@@ -1,0 +1,9 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class LevelUpInfoClass
+{
+	public int SeasonId;
+	public int Point;
+}

@@ -1,0 +1,15 @@
+/// <summary>
+/// Plain menu with no animation: Show and Hide just open and close the singleton.
+/// </summary>
+public abstract class SimpleMenu<T> : Menu<T> where T : SimpleMenu<T>
+{
+    public static void Show()
+    {
+        Open();
+    }
+
+    public static void Hide()
+    {
+        Close();
+    }
+}
