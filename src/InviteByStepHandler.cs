@@ -20,3 +20,8 @@ public class InviteByStepClass
     public bool stop = false;
     public List<InviteByStepInfoClass> cycle = new List<InviteByStepInfoClass>();
 }
+
+public class InviteByStepHandler : MonoBehaviour
+{
+    public Texture2D SharePic;
+}

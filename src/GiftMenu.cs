@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class GiftMenu : PopUpDialogBoxMenu<GiftMenu>
+{
+    public static string GamePageUrl { get { return "market://details?id=" + Application.identifier; } }
+}
