@@ -11,6 +11,11 @@ using UnityEngine.UI;
 public static class Player
 {
     /// <summary>
+    /// With real time, `wait` lets the clock run as it plays, so replies from the server arrive in it.
+    /// </summary>
+    public static bool RealTime = true;
+
+    /// <summary>
     /// tap NAME | drag NAME NAME ... | swipe NAME DX [DY] | type NAME TEXT | back | wait SECONDS | screen
     /// </summary>
     public static void Run(string line)
@@ -38,7 +43,7 @@ public static class Player
                 EngineHost.PressKey(KeyCode.Escape);
                 break;
             case "wait":
-                EngineHost.Advance(Number(parts[1]));
+                Wait(Number(parts[1]));
                 return;
             case "screen":
                 Console.Write(Screen());
@@ -48,6 +53,20 @@ public static class Player
                 return;
         }
         EngineHost.Frame(EngineHost.FrameTime);
+    }
+
+    static void Wait(float seconds)
+    {
+        if (!RealTime)
+        {
+            EngineHost.Advance(seconds);
+            return;
+        }
+        for (float time = 0; time < seconds; time += EngineHost.FrameTime)
+        {
+            EngineHost.Frame(EngineHost.FrameTime);
+            System.Threading.Thread.Sleep((int)(EngineHost.FrameTime * 1000));
+        }
     }
 
     static float Number(string text)

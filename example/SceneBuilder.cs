@@ -66,6 +66,7 @@ public static class SceneBuilder
         cloud.cloudAnim.AddEvent("Open", true, 1f, cloud, "OnCloudOpenBackHandle");
         var cloudCharacter = Obj("CloudCharacter", canvas, 0, 0, 1080, 1920, false).AddComponent<CloudCharacterChange>();
         cloudCharacter.CloudAnim = cloudCharacter.gameObject.AddComponent<Animation>();
+        cloudCharacter.CloudAnim.ClipLength = 2;
 
         menuManager.Cloud = cloud;
         menuManager.TopBar = topBar;
@@ -92,6 +93,7 @@ public static class SceneBuilder
         var sound = Obj("SoundManager", parent).AddComponent<SoundManager>();
         sound.EnvSound = Obj("EnvSound", sound.transform).AddComponent<AudioSource>();
         sound.BackSound = Obj("BackSound", sound.transform).AddComponent<AudioSource>();
+        sound.BackSound.loop = true;
         sound.MusicVolume = 0.6f;
         sound.SoundSprite = Sprite("SoundOn");
         sound.MuteSoundSprite = Sprite("SoundOff");
@@ -103,7 +105,10 @@ public static class SceneBuilder
             if (name == SoundEnum.MainMusic || name == SoundEnum.GameMusic)
                 sound.BackgroundSounds.Add(entry);
             else
+            {
+                entry.Sound.length = 1;
                 sound.EnvironmentSounds.Add(entry);
+            }
         }
         return sound;
     }
@@ -122,7 +127,10 @@ public static class SceneBuilder
         var line = Obj("Line", screen.transform, 0, -450, 600, 600);
         level.Line = line.AddComponent<LineDrawer>();
         level.Line.LineManager = line.AddComponent<UILineRenderer>();
-        line.AddComponent<Animation>();
+        level.Line.LineSegmentSize = 20;
+        var lineAnim = line.AddComponent<Animation>();
+        lineAnim.DefaultClip = "LineFade";
+        lineAnim.ClipLength = 0.5f;
         level.Line.PointerHelper = Obj("PointerHelper", line.transform, 0, 0, 10, 10).transform;
         level.Line.PointerHelper.gameObject.AddComponent<PointerHelper>();
 
@@ -157,6 +165,7 @@ public static class SceneBuilder
         tile.TileImg = tile.GetComponent<Image>();
         tile.FillSprite = Sprite("TileFill");
         tile.AnimationController = tile.gameObject.AddComponent<Animation>();
+        tile.AnimationController.ClipLength = 0.5f;
         tile.FoundParticle = Particles("TileParticle", tile.transform);
         tile.WordImg = Img("TileLetter", tile.transform, "");
         tile.WordImg.enabled = false;
