@@ -81,8 +81,10 @@ public static class Player
     {
         var all = Active().ToList();
         var found = all.FirstOrDefault(x => x.name == name);
+        // A letter passed before is taken again only when no other shows it (backing up over it).
+        var letters = all.Where(x => x.GetComponent<MainChar>() != null && x.GetComponent<MainChar>().Value == name).ToList();
         if (found == null)
-            found = all.FirstOrDefault(x => x.GetComponent<MainChar>() != null && x.GetComponent<MainChar>().Value == name && (skip == null || !skip.Contains(x)));
+            found = letters.FirstOrDefault(x => skip == null || !skip.Contains(x)) ?? letters.LastOrDefault();
         if (found == null)
             Console.WriteLine("Not on screen: " + name);
         return found;
