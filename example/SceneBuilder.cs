@@ -126,7 +126,7 @@ public static class SceneBuilder
 
         var line = Obj("Line", screen.transform, 0, -450, 600, 600);
         level.Line = line.AddComponent<LineDrawer>();
-        level.Line.LineManager = line.AddComponent<UILineRenderer>();
+        level.Line.LineManager = line.GetComponent<UILineRenderer>();
         level.Line.LineSegmentSize = 20;
         var lineAnim = line.AddComponent<Animation>();
         lineAnim.DefaultClip = "LineFade";

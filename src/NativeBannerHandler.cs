@@ -15,7 +15,7 @@ public class NativeBannerHandler : MonoBehaviour
     private void Start()
     {
         BannerBtn.Prepare(false, null);
-        TapsellPlus.RequestNativeBanner(ZoneId, OnAdAvailable, error => Debug.Log("Native banner not available: " + error));
+        AdService.RequestNativeBanner(ZoneId, OnAdAvailable, error => Debug.Log("Native banner not available: " + error));
     }
 
     private void OnAdAvailable(TapsellPlusNativeBannerAd ad)
@@ -39,7 +39,7 @@ public class NativeBannerHandler : MonoBehaviour
 
     public void OnBannerClick()
     {
-        TapsellPlus.NativeBannerAdClicked(ZoneId, Ad.adId);
+        AdService.NativeBannerAdClicked(ZoneId, Ad.adId);
     }
 
     public void OnCloseBannerMenu()

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (player loop: frames, time, input, coroutines and Invoke; EngineHost is the host's control API, not Unity's).
+// Stand-in for the game engine, namespace UnityEngine (player loop: frames, time, input, coroutines and Invoke; EngineHost is the host's control API, not the engine's).
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (math types: Vector2, Vector3, Quaternion, Color, Mathf, Random).
+// Stand-in for the game engine, namespace UnityEngine (math types: Vector2, Vector3, Quaternion, Color, Mathf, Random).
 using System;
 using System.Globalization;
 
@@ -78,7 +78,7 @@ public struct Quaternion
         return new Quaternion((float)(axis.x * s), (float)(axis.y * s), (float)(axis.z * s), (float)Math.Cos(h));
     }
 
-    /// <summary>Rotation about z, then x, then y (degrees), as Unity does.</summary>
+    /// <summary>Rotation about z, then x, then y (degrees), as the engine does.</summary>
     public static Quaternion Euler(float x, float y, float z) => AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
     public static Quaternion Euler(Vector3 e) => Euler(e.x, e.y, e.z);
 

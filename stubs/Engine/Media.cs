@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (AnimationCurve, Animation, Animator with clip-end events, AudioSource, AudioClip, Sprite, Texture, ParticleSystem; nothing is drawn or heard).
+// Stand-in for the game engine, namespace UnityEngine (AnimationCurve, Animation, Animator with clip-end events, AudioSource, AudioClip, Sprite, Texture, ParticleSystem; nothing is drawn or heard).
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (object model: Object, GameObject, Component, Behaviour, MonoBehaviour, ScriptableObject, Instantiate, Destroy).
+// Stand-in for the game engine, namespace UnityEngine (object model: Object, GameObject, Component, Behaviour, MonoBehaviour, ScriptableObject, Instantiate, Destroy).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -214,7 +214,7 @@ public class ScriptableObject : Object
     }
 }
 
-/// <summary>Unity-style messages (Awake, OnEnable, ...) found by name through reflection.</summary>
+/// <summary>Engine messages (Awake, OnEnable, ...) found by name through reflection.</summary>
 internal static class Lifecycle
 {
     static readonly Dictionary<(Type, string), MethodInfo> cache = new Dictionary<(Type, string), MethodInfo>();

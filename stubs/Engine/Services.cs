@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (services: Debug, Application, SystemInfo, PlayerPrefs, Resources, JsonUtility, Camera, attributes).
+// Stand-in for the game engine, namespace UnityEngine (services: Debug, Application, SystemInfo, PlayerPrefs, Resources, JsonUtility, Camera, attributes).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -97,12 +97,12 @@ public static class Resources
 
     public static Object Load(string path, Type type)
     {
-        if (UnitySerializer.IsAsset(type))
-            return UnitySerializer.Placeholder(type, path);
+        if (EngineSerializer.IsAsset(type))
+            return EngineSerializer.Placeholder(type, path);
         var file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".json");
         if (!File.Exists(file) || !typeof(ScriptableObject).IsAssignableFrom(type) || type.IsAbstract) return null;
         var so = ScriptableObject.CreateInstance(type);
-        JsonConvert.PopulateObject(File.ReadAllText(file), so, UnitySerializer.Settings);
+        JsonConvert.PopulateObject(File.ReadAllText(file), so, EngineSerializer.Settings);
         so.name = Path.GetFileName(path);
         return so;
     }
@@ -111,18 +111,18 @@ public static class Resources
 public static class JsonUtility
 {
     public static string ToJson(object obj, bool prettyPrint = false) =>
-        obj == null ? "" : JsonConvert.SerializeObject(obj, prettyPrint ? Formatting.Indented : Formatting.None, UnitySerializer.Settings);
+        obj == null ? "" : JsonConvert.SerializeObject(obj, prettyPrint ? Formatting.Indented : Formatting.None, EngineSerializer.Settings);
     public static T FromJson<T>(string json) => (T)FromJson(json, typeof(T));
-    public static object FromJson(string json, Type type) => JsonConvert.DeserializeObject(json, type, UnitySerializer.Settings);
-    public static void FromJsonOverwrite(string json, object objectToOverwrite) => JsonConvert.PopulateObject(json, objectToOverwrite, UnitySerializer.Settings);
+    public static object FromJson(string json, Type type) => JsonConvert.DeserializeObject(json, type, EngineSerializer.Settings);
+    public static void FromJsonOverwrite(string json, object objectToOverwrite) => JsonConvert.PopulateObject(json, objectToOverwrite, EngineSerializer.Settings);
 }
 
 /// <summary>Fields only (public or [SerializeField]), assets (Sprite, AudioClip, Texture) written as their names.</summary>
-internal class UnitySerializer : DefaultContractResolver
+internal class EngineSerializer : DefaultContractResolver
 {
     internal static readonly JsonSerializerSettings Settings = new JsonSerializerSettings
     {
-        ContractResolver = new UnitySerializer(),
+        ContractResolver = new EngineSerializer(),
         Converters = { new AssetConverter() },
         ReferenceLoopHandling = ReferenceLoopHandling.Ignore,
     };

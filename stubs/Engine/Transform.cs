@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (Transform with a real position/rotation/scale hierarchy, RectTransform, Rect).
+// Stand-in for the game engine, namespace UnityEngine (Transform with a real position/rotation/scale hierarchy, RectTransform, Rect).
 using System.Collections.Generic;
 using System.Linq;
 

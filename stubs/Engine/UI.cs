@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's UI layer (events, event-system handlers, Graphic/Image/Text/InputField/Button, layout groups, line renderer); nothing is drawn.
+// Stand-in for the game engine's UI layer (UnityEngine.UI and neighbours: events, event-system handlers, Graphic/Image/Text/InputField/Button, layout groups, line renderer); nothing is drawn.
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;

@@ -37,7 +37,7 @@ namespace TapsellPlusSDK
         public string getTitle() { return title; }
     }
 
-    public static class TapsellPlus
+    public static class AdService
     {
         private static int served;
 
