@@ -9,15 +9,9 @@ namespace DG.Tweening;
 
 public delegate void TweenCallback();
 
-public enum LoopType { Restart, Yoyo, Incremental }
+public enum LoopType { Restart, Yoyo }
 
-public enum Ease
-{
-    Unset, Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InOutCubic,
-    InQuart, OutQuart, InOutQuart, InQuint, OutQuint, InOutQuint, InExpo, OutExpo, InOutExpo, InCirc, OutCirc, InOutCirc,
-    InElastic, OutElastic, InOutElastic, InBack, OutBack, InOutBack, InBounce, OutBounce, InOutBounce,
-    Flash, InFlash, OutFlash, InOutFlash
-}
+public enum Ease { Unset, Linear, OutQuad = 6, InBack = 26, OutBack, OutBounce = 30 } // the library's numbers
 
 public abstract class Tween
 {
@@ -29,7 +23,6 @@ public abstract class Tween
     internal bool killed, started;
     internal TweenCallback onComplete, onUpdate;
 
-    public bool IsActive() => !killed;
     public void Kill(bool complete = false)
     {
         if (killed) return;
@@ -107,7 +100,6 @@ public sealed class Sequence : Tween
     internal Sequence() { ease = Ease.Linear; }
 
     public Sequence Append(Tween t) { Add(duration, t); return this; }
-    public Sequence AppendInterval(float interval) { duration += interval; return this; }
     public Sequence PrependInterval(float interval)
     {
         for (int i = 0; i < items.Count; i++) items[i] = (items[i].at + interval, items[i].tween);
@@ -219,7 +211,6 @@ public static class ShortcutExtensions
 
     public static Tweener DOScale(this Transform t, Vector3 endValue, float duration) =>
         DOTween.To(t, duration, () => t.localScale, (from, k) => t.localScale = V((Vector3)from, endValue, k));
-    public static Tweener DOScale(this Transform t, float endValue, float duration) => t.DOScale(new Vector3(endValue, endValue, endValue), duration);
     public static Tweener DOMove(this Transform t, Vector3 endValue, float duration, bool snapping = false) =>
         DOTween.To(t, duration, () => t.position, (from, k) => t.position = V((Vector3)from, endValue, k));
     public static Tweener DOLocalMove(this Transform t, Vector3 endValue, float duration, bool snapping = false) =>
@@ -238,33 +229,22 @@ public static class ShortcutExtensions
 
 static class EaseMath
 {
-    /// <summary>Eases come in threes (In, Out, InOut) per family, in enum order from InSine.</summary>
+    /// <summary>Each Out ease is its In ease mirrored: 1 - In(1 - t).</summary>
     internal static float Apply(Ease ease, float t, float s)
     {
-        if (ease == Ease.Linear) return t;
-        int i = ease - Ease.InSine, family = i / 3;
-        if (ease == Ease.Unset || i < 0 || family > 9) return 1f - In(1f - t, 1, s); // OutQuad, the default
-        switch (i % 3)
+        switch (ease)
         {
-            case 0: return In(t, family, s);
-            case 1: return 1f - In(1f - t, family, s);
-            default: return t < 0.5f ? In(2f * t, family, s) / 2f : 1f - In(2f - 2f * t, family, s) / 2f;
+            case Ease.Linear: return t;
+            case Ease.InBack: return InBack(t, s);
+            case Ease.OutBack: return 1f - InBack(1f - t, s);
+            case Ease.OutBounce: return 1f - InBounce(1f - t);
+            default: return 1f - InQuad(1f - t); // OutQuad, the default
         }
     }
 
-    static float In(float t, int family, float s)
-    {
-        switch (family)
-        {
-            case 0: return 1f - Mathf.Cos(t * Mathf.PI / 2f);
-            case 5: return t <= 0f ? 0f : (float)Math.Pow(2, 10 * (t - 1));
-            case 6: return 1f - Mathf.Sqrt(1f - t * t);
-            case 7: return t <= 0f || t >= 1f ? t : -(float)Math.Pow(2, 10 * (t - 1)) * Mathf.Sin((t - 1.075f) * 2f * Mathf.PI / 0.3f);
-            case 8: return t * t * ((s + 1f) * t - s);
-            case 9: return 1f - Bounce(1f - t);
-            default: return (float)Math.Pow(t, family + 1);
-        }
-    }
+    static float InQuad(float t) => (float)Math.Pow(t, 2);
+    static float InBack(float t, float s) => t * t * ((s + 1f) * t - s);
+    static float InBounce(float t) => 1f - Bounce(1f - t);
 
     static float Bounce(float t)
     {

@@ -38,7 +38,7 @@ public static class EngineHost
 
     public static void PressKey(KeyCode key) => keysPending.Add(key);
 
-    /// <summary>One frame: pending Starts, Update, Invokes, coroutines, Tick, LateUpdate, end-of-frame waits, pending Destroys.</summary>
+    /// <summary>One frame: pending Starts, Update, Invokes, coroutines, Tick, end-of-frame waits, pending Destroys.</summary>
     public static void Frame(float dt)
     {
         frameCount++;
@@ -68,7 +68,6 @@ public static class EngineHost
             if (!c.done && c.waitFor == null && !c.endOfFrame && c.resumeFrame <= frameCount && now >= c.resumeAt - 1e-5) Coroutine.Step(c);
 
         Tick?.Invoke(dt);
-        RunBehaviours("LateUpdate");
 
         foreach (var c in coroutines.ToArray())
             if (!c.done && c.waitFor == null && c.endOfFrame) { c.endOfFrame = false; Coroutine.Step(c); }
@@ -127,17 +126,15 @@ public static class EngineHost
     }
 }
 
-public class YieldInstruction { }
-
-public sealed class WaitForSeconds : YieldInstruction
+public sealed class WaitForSeconds
 {
     internal readonly float seconds;
     public WaitForSeconds(float seconds) { this.seconds = seconds; }
 }
 
-public sealed class WaitForEndOfFrame : YieldInstruction { }
+public sealed class WaitForEndOfFrame { }
 
-public sealed class Coroutine : YieldInstruction
+public sealed class Coroutine
 {
     internal MonoBehaviour owner;
     internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
@@ -195,11 +192,9 @@ public sealed class Coroutine : YieldInstruction
 public static class Time
 {
     public static float deltaTime => EngineHost.deltaTime;
-    public static float time => (float)EngineHost.now;
-    public static int frameCount => EngineHost.frameCount;
 }
 
-public enum KeyCode { None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32 }
+public enum KeyCode { Escape = 27 }
 
 public static class Input
 {

@@ -9,21 +9,6 @@ public struct Vector2
     public float x, y;
     public Vector2(float x, float y) { this.x = x; this.y = y; }
 
-    public static Vector2 zero => new Vector2(0, 0);
-    public static Vector2 one => new Vector2(1, 1);
-    public float sqrMagnitude => x * x + y * y;
-    public float magnitude => (float)Math.Sqrt(sqrMagnitude);
-    public Vector2 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
-    public static float Distance(Vector2 a, Vector2 b) => (a - b).magnitude;
-
-    public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
-    public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
-    public static Vector2 operator -(Vector2 a) => new Vector2(-a.x, -a.y);
-    public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
-    public static Vector2 operator *(float d, Vector2 a) => new Vector2(a.x * d, a.y * d);
-    public static Vector2 operator /(Vector2 a, float d) => new Vector2(a.x / d, a.y / d);
-    public static bool operator ==(Vector2 a, Vector2 b) => (a - b).sqrMagnitude < 9.99999944E-11f;
-    public static bool operator !=(Vector2 a, Vector2 b) => !(a == b);
     public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
     public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
     public override bool Equals(object o) => o is Vector2 v && x == v.x && y == v.y;
@@ -48,17 +33,13 @@ public struct Vector3
     public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
     public static Vector3 Cross(Vector3 a, Vector3 b) => new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
     public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
-    public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => LerpUnclamped(a, b, Mathf.Clamp01(t));
     public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t) => a + (b - a) * t;
 
     public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
     public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
-    public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
     public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
     public static Vector3 operator *(float d, Vector3 a) => new Vector3(a.x * d, a.y * d, a.z * d);
     public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
-    public static bool operator ==(Vector3 a, Vector3 b) => (a - b).sqrMagnitude < 9.99999944E-11f;
-    public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
     public override bool Equals(object o) => o is Vector3 v && x == v.x && y == v.y && z == v.z;
     public override int GetHashCode() => HashCode.Combine(x, y, z);
     public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", x, y, z);
@@ -141,8 +122,6 @@ public struct Quaternion
         return v + q.w * t + Vector3.Cross(u, t);
     }
 
-    public static bool operator ==(Quaternion a, Quaternion b) => Dot(a, b) > 0.999999f;
-    public static bool operator !=(Quaternion a, Quaternion b) => !(a == b);
     public override bool Equals(object o) => o is Quaternion q && x == q.x && y == q.y && z == q.z && w == q.w;
     public override int GetHashCode() => HashCode.Combine(x, y, z, w);
 }
@@ -154,8 +133,6 @@ public struct Color
     public Color(float r, float g, float b) : this(r, g, b, 1f) { }
 
     public static Color white => new Color(1, 1, 1, 1);
-    public static Color black => new Color(0, 0, 0, 1);
-    public static Color clear => new Color(0, 0, 0, 0);
 
     public static bool operator ==(Color x, Color y) => Math.Abs(x.r - y.r) < 1e-5f && Math.Abs(x.g - y.g) < 1e-5f && Math.Abs(x.b - y.b) < 1e-5f && Math.Abs(x.a - y.a) < 1e-5f;
     public static bool operator !=(Color x, Color y) => !(x == y);
@@ -174,25 +151,17 @@ public static class Mathf
     public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
     public static float Clamp01(float v) => Clamp(v, 0f, 1f);
     public static float Abs(float v) => Math.Abs(v);
-    public static int Abs(int v) => Math.Abs(v);
     public static float Min(float a, float b) => a < b ? a : b;
-    public static int Min(int a, int b) => a < b ? a : b;
-    public static float Max(float a, float b) => a > b ? a : b;
-    public static int Max(int a, int b) => a > b ? a : b;
-    public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
     public static float Sin(float f) => (float)Math.Sin(f);
     public static float Cos(float f) => (float)Math.Cos(f);
     public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
-    public static float Sqrt(float f) => (float)Math.Sqrt(f);
     public static int RoundToInt(float f) => (int)Math.Round(f, MidpointRounding.ToEven);
-    public static int FloorToInt(float f) => (int)Math.Floor(f);
     public static float Repeat(float t, float length) => Clamp(t - (float)Math.Floor(t / length) * length, 0f, length);
 }
 
 public static class Random
 {
     static System.Random rng = new System.Random();
-    public static void InitState(int seed) => rng = new System.Random(seed);
     /// <summary>Both ends included.</summary>
     public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
     /// <summary>Upper bound excluded; min when max &lt;= min.</summary>

@@ -96,10 +96,9 @@ public class Animator : Behaviour
     public void AddEvent(string boolName, bool value, float clipLength, Component target, string method) =>
         events.Add(new ClipEvent { param = boolName, value = value, length = clipLength, target = target, method = method });
 
-    public bool GetBool(string name) => bools.TryGetValue(name, out var v) && v;
     public void SetBool(string name, bool value)
     {
-        if (GetBool(name) == value && bools.ContainsKey(name)) return;
+        if (bools.TryGetValue(name, out var old) && old == value) return;
         bools[name] = value;
         pending.RemoveAll(p => p.animator == this && p.ev.param == name);
         foreach (var e in events)
@@ -126,8 +125,6 @@ public class Animator : Behaviour
 public class AudioClip : Object
 {
     public float length;
-    public AudioClip() { }
-    public AudioClip(string name) { this.name = name; }
 }
 
 /// <summary>Sound player: a non-looping clip with a length stops by itself after it.</summary>
@@ -136,29 +133,20 @@ public class AudioSource : Behaviour
     public AudioClip clip;
     public bool loop, mute;
     public float volume = 1f;
-    public AudioClip LastOneShot { get; private set; }
     bool playing;
     double startedAt;
 
     public bool isPlaying => playing && (loop || clip == null || clip.length <= 0f || EngineHost.now - startedAt < clip.length);
     public void Play() { playing = true; startedAt = EngineHost.now; }
-    public void Stop() => playing = false;
-    public void PlayOneShot(AudioClip clip) => PlayOneShot(clip, 1f);
-    public void PlayOneShot(AudioClip clip, float volumeScale) => LastOneShot = clip;
+    public void PlayOneShot(AudioClip clip, float volumeScale) { }
 }
 
-public class Texture : Object
-{
-    public int width, height;
-    public Texture() { }
-    public Texture(string name) { this.name = name; }
-}
+public class Texture : Object { }
 
 public class Texture2D : Texture
 {
     public Texture2D() { }
-    public Texture2D(string name) : base(name) { }
-    public Texture2D(int width, int height) { this.width = width; this.height = height; }
+    public Texture2D(int width, int height) { }
 }
 
 public class Sprite : Object

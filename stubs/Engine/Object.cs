@@ -26,7 +26,6 @@ public class Object
     public override int GetHashCode() => RuntimeHelpers.GetHashCode(this);
     public override string ToString() => name + " (" + GetType().Name + ")";
 
-    public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null, false);
     public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Cloner.Clone(original, parent, false);
     public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Cloner.Clone(original, parent, worldPositionStays);
 
@@ -55,7 +54,6 @@ public sealed class GameObject : Object
     internal readonly List<Component> comps = new List<Component>();
     internal bool activeSelfFlag = true, activeState;
 
-    public GameObject() : this("New Game Object") { }
     public GameObject(string name) : this(name, Type.EmptyTypes) { }
     public GameObject(string name, params Type[] components) : this(name, components.Contains(typeof(RectTransform)), true)
     {
@@ -70,7 +68,6 @@ public sealed class GameObject : Object
     }
 
     public Transform transform => (Transform)comps[0];
-    public GameObject gameObject => this;
     public bool activeSelf => activeSelfFlag;
     public bool activeInHierarchy => !destroyed && activeSelfFlag && (transform.parentT == null || transform.parentT.gameObject.activeInHierarchy);
 
@@ -91,8 +88,7 @@ public sealed class GameObject : Object
         }
         if (typeof(EventSystems.UIBehaviour).IsAssignableFrom(type) && !(transform is RectTransform)) ReplaceTransform();
         foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
-            foreach (var t in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-                if (t != null && GetComponent(t) == null) AddComponent(t);
+            if (rc.m_Type0 != null && GetComponent(rc.m_Type0) == null) AddComponent(rc.m_Type0);
         var c = (Component)Activator.CreateInstance(type, true);
         c.go = this;
         comps.Add(c);
@@ -147,10 +143,7 @@ public class Component : Object
     public Transform transform => go.transform;
     public override string name { get => go.name; set => go.name = value; }
     public T GetComponent<T>() => go.GetComponent<T>();
-    public Component GetComponent(Type type) => go.GetComponent(type);
     public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
-    public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
-    public T GetComponentInParent<T>(bool includeInactive = false) => go.GetComponentInParent<T>(includeInactive);
 }
 
 public class Behaviour : Component
@@ -188,11 +181,6 @@ public class MonoBehaviour : Behaviour
         Coroutine.Step(c);
         return c;
     }
-    public void StopCoroutine(Coroutine routine) { if (routine != null) Coroutine.Stop(routine); }
-    public void StopCoroutine(IEnumerator routine)
-    {
-        foreach (var c in EngineHost.coroutines.ToArray()) if (c.owner == this && c.stack.Contains(routine)) Coroutine.Stop(c);
-    }
     public void StopAllCoroutines()
     {
         foreach (var c in EngineHost.coroutines.ToArray()) if (ReferenceEquals(c.owner, this)) Coroutine.Stop(c);
@@ -200,12 +188,10 @@ public class MonoBehaviour : Behaviour
 
     public void Invoke(string methodName, float time) => EngineHost.invokes.Add(new EngineHost.Call { target = this, method = methodName, at = EngineHost.now + time });
     public void CancelInvoke() => EngineHost.invokes.RemoveAll(i => ReferenceEquals(i.target, this));
-    public void CancelInvoke(string methodName) => EngineHost.invokes.RemoveAll(i => ReferenceEquals(i.target, this) && i.method == methodName);
 }
 
 public class ScriptableObject : Object
 {
-    public static T CreateInstance<T>() where T : ScriptableObject => (T)CreateInstance(typeof(T));
     public static ScriptableObject CreateInstance(Type type)
     {
         var so = (ScriptableObject)Activator.CreateInstance(type, true);

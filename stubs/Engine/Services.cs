@@ -15,11 +15,8 @@ public static class Debug
     static readonly object gate = new object();
     static void Write(string line) { lock (gate) Console.WriteLine(line); }
     public static void Log(object message) => Write(message?.ToString() ?? "Null");
-    public static void Log(object message, Object context) => Log(message);
     public static void LogWarning(object message) => Write("WARNING: " + message);
-    public static void LogWarning(object message, Object context) => LogWarning(message);
     public static void LogError(object message) => Write("ERROR: " + message);
-    public static void LogError(object message, Object context) => LogError(message);
     public static void LogException(Exception exception) => Write("ERROR: " + exception.ToString().Replace(Environment.NewLine, " | "));
 }
 
@@ -73,14 +70,11 @@ public static class PlayerPrefs
     static T Get<T>(string key, T def) => Data.TryGetValue(key, out var v) && v is T t ? t : def;
 
     public static void SetInt(string key, int value) => Set(key, value);
-    public static void SetFloat(string key, float value) => Set(key, value);
     public static void SetString(string key, string value) => Set(key, value ?? "");
     public static int GetInt(string key, int defaultValue = 0) => Get(key, defaultValue);
-    public static float GetFloat(string key, float defaultValue = 0f) => Get(key, defaultValue);
     public static string GetString(string key, string defaultValue = "") => Get(key, defaultValue);
     public static bool HasKey(string key) => Data.ContainsKey(key);
     public static void DeleteKey(string key) { if (Data.Remove(key)) Save(); }
-    public static void DeleteAll() { Data.Clear(); Save(); }
 
     public static void Save()
     {
@@ -93,7 +87,6 @@ public static class PlayerPrefs
 public static class Resources
 {
     public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
-    public static Object Load(string path) => Load(path, typeof(Object));
 
     public static Object Load(string path, Type type)
     {
@@ -114,10 +107,9 @@ public static class JsonUtility
         obj == null ? "" : JsonConvert.SerializeObject(obj, prettyPrint ? Formatting.Indented : Formatting.None, EngineSerializer.Settings);
     public static T FromJson<T>(string json) => (T)FromJson(json, typeof(T));
     public static object FromJson(string json, Type type) => JsonConvert.DeserializeObject(json, type, EngineSerializer.Settings);
-    public static void FromJsonOverwrite(string json, object objectToOverwrite) => JsonConvert.PopulateObject(json, objectToOverwrite, EngineSerializer.Settings);
 }
 
-/// <summary>Fields only (public or [SerializeField]), assets (Sprite, AudioClip, Texture) written as their names.</summary>
+/// <summary>Fields only (public), assets (Sprite, AudioClip, Texture) written as their names.</summary>
 internal class EngineSerializer : DefaultContractResolver
 {
     internal static readonly JsonSerializerSettings Settings = new JsonSerializerSettings
@@ -140,7 +132,7 @@ internal class EngineSerializer : DefaultContractResolver
         var list = new List<MemberInfo>();
         for (var t = objectType; t != null && t != typeof(object) && t != typeof(Object); t = t.BaseType)
             list.InsertRange(0, t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                .Where(f => (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsDefined(typeof(NonSerializedAttribute)) && !f.IsInitOnly));
+                .Where(f => f.IsPublic && !f.IsDefined(typeof(NonSerializedAttribute)) && !f.IsInitOnly));
         return list;
     }
 
@@ -185,19 +177,15 @@ public class Camera : Behaviour
 }
 
 public sealed class HideInInspector : Attribute { }
-public sealed class SerializeField : Attribute { }
 
 public sealed class TooltipAttribute : Attribute
 {
-    public readonly string tooltip;
-    public TooltipAttribute(string tooltip) { this.tooltip = tooltip; }
+    public TooltipAttribute(string tooltip) { }
 }
 
 [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 public sealed class RequireComponent : Attribute
 {
-    public Type m_Type0, m_Type1, m_Type2;
+    public Type m_Type0;
     public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-    public RequireComponent(Type requiredComponent, Type requiredComponent2) : this(requiredComponent) { m_Type1 = requiredComponent2; }
-    public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) : this(requiredComponent, requiredComponent2) { m_Type2 = requiredComponent3; }
 }

@@ -1,6 +1,5 @@
 // Stand-in for the game engine, namespace UnityEngine (Transform with a real position/rotation/scale hierarchy, RectTransform, Rect).
 using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine;
 
@@ -12,7 +11,6 @@ public class Transform : Component
     internal Quaternion lr = Quaternion.identity;
 
     public Vector3 localPosition { get => lp; set => lp = value; }
-    public Quaternion localRotation { get => lr; set => lr = value; }
     public Vector3 localScale { get => ls; set => ls = value; }
     public Vector3 localEulerAngles { get => lr.eulerAngles; set => lr = Quaternion.Euler(value); }
 
@@ -46,18 +44,6 @@ public class Transform : Component
     public int childCount => children.Count;
     public Transform GetChild(int index) => children[index];
 
-    /// <summary>Child by name; "a/b" goes down a path.</summary>
-    public Transform Find(string n)
-    {
-        var t = this;
-        foreach (var part in n.Split('/'))
-        {
-            t = t.children.FirstOrDefault(c => c.gameObject.name == part);
-            if (t == null) return null;
-        }
-        return t;
-    }
-
     internal static void Detach(Transform t)
     {
         if (t.parentT != null) t.parentT.children.RemoveAll(x => ReferenceEquals(x, t));
@@ -90,7 +76,7 @@ public class RectTransform : Transform
     public enum Axis { Horizontal, Vertical }
 
     public Vector2 sizeDelta;
-    public Rect rect => new Rect(-sizeDelta.x / 2f, -sizeDelta.y / 2f, sizeDelta.x, sizeDelta.y);
+    public Rect rect => new Rect(sizeDelta.x, sizeDelta.y);
 
     public void SetSizeWithCurrentAnchors(Axis axis, float size)
     {
@@ -101,6 +87,6 @@ public class RectTransform : Transform
 
 public struct Rect
 {
-    public float x, y, width, height;
-    public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
+    public float width, height;
+    public Rect(float width, float height) { this.width = width; this.height = height; }
 }

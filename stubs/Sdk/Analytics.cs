@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace GameAnalyticsSDK
 {
-    public enum GAErrorSeverity { Undefined, Debug, Info, Warning, Error, Critical }
+    public enum GAErrorSeverity { Debug = 1, Warning = 3 } // the SDK's numbers
 
     public static class GameAnalytics
     {

@@ -5,15 +5,13 @@ using UnityEngine;
 
 namespace Assets.SimpleAndroidNotifications
 {
-    public enum NotificationIcon { Bell, Clock, Heart, Star, Message }
+    public enum NotificationIcon { Bell }
 
     public class ScheduledNotification
     {
         public TimeSpan Delay;
         public string Title;
         public string Message;
-        public Color SmallIconColor;
-        public NotificationIcon SmallIcon;
     }
 
     public static class NotificationManager
@@ -23,7 +21,7 @@ namespace Assets.SimpleAndroidNotifications
 
         public static void SendWithAppIcon(TimeSpan delay, string title, string message, Color smallIconColor, NotificationIcon smallIcon)
         {
-            Scheduled.Add(new ScheduledNotification { Delay = delay, Title = title, Message = message, SmallIconColor = smallIconColor, SmallIcon = smallIcon });
+            Scheduled.Add(new ScheduledNotification { Delay = delay, Title = title, Message = message });
             Debug.Log("[notification] scheduled in " + delay + ": " + title + " | " + message);
         }
 
