@@ -23,6 +23,11 @@ public static class Player
         var parts = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (parts.Length == 0 || parts[0].StartsWith("#"))
             return;
+        if (!Complete(parts))
+        {
+            Console.WriteLine("Unknown command: " + line.Trim());
+            return;
+        }
 
         switch (parts[0])
         {
@@ -53,6 +58,31 @@ public static class Player
                 return;
         }
         EngineHost.Frame(EngineHost.FrameTime);
+    }
+
+    /// <summary>
+    /// A command has the name and numbers it needs; other words go on to the unknown-command report.
+    /// </summary>
+    static bool Complete(string[] parts)
+    {
+        switch (parts[0])
+        {
+            case "tap":
+            case "drag":
+            case "type":
+                return parts.Length > 1;
+            case "wait":
+                return parts.Length > 1 && IsNumber(parts[1]);
+            case "swipe":
+                return parts.Length > 2 && parts.Skip(2).All(IsNumber);
+            default:
+                return true;
+        }
+    }
+
+    static bool IsNumber(string text)
+    {
+        return float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out _);
     }
 
     static void Wait(float seconds)

@@ -41,7 +41,7 @@ public static class SceneBuilder
 
         var topBar = Obj("TopBar", canvas, 0, 880).AddComponent<TopBarHandler>();
         topBar.SettingBtn = Btn("SettingBtn", topBar.transform, uiButton.OnSettingClick, -450, 0);
-        topBar.ShopBtn = Btn("ShopBtn", topBar.transform, () => PopUpDialogBoxMenu<ShopMenu>.InitAndShowMenu(null, null, true), 450, 0);
+        topBar.ShopBtn = Btn("ShopBtn", topBar.transform, uiButton.OnShopClick, 450, 0);
         CoinPanel("TopCoins", topBar.transform, 0, 0);
         uiButton.SettingPanel = Obj("SettingPanel", topBar.transform, -300, -200, 400, 300, false);
         sound.SoundBtnMenu = Btn("SoundBtn", uiButton.SettingPanel.transform, uiButton.OnSoundClick, -80, 0).GetComponent<Image>();
@@ -186,7 +186,7 @@ public static class SceneBuilder
     {
         var panel = Obj("PrizeWheel", canvas, 0, 0, 1080, 1920, false);
         var rotate = panel.AddComponent<WheelRotateManager>();
-        rotate._sectorsAngles = new float[] { 0, 45, 90, 135, 180, 225, 270, 315 };
+        rotate._sectorsAngles = new float[] { 45, 90, 135, 180, 225, 270, 315, 360 };
         rotate.Prizes = new[] { 10, 20, 50, 100, 10, 20, 30, 200 };
         var disc = Img("WheelDisc", panel.transform, "Wheel", 0, 0, 600, 600);
         rotate.wheel = disc.transform;
@@ -305,7 +305,6 @@ public static class SceneBuilder
     static Menu BuildDialogBox()
     {
         var menu = NewMenu<DialogBoxMenu>("DialogBox", false, true);
-        menu.DestroyWhenClosed = true;
         menu.MessageLabel = Label("DialogMessage", menu.RootObject, "", 0, 150);
         menu.OkLabel = Label("DialogOkLabel", Btn("DialogOkBtn", menu.RootObject, menu.OnOkClick, -150, -300).transform, "");
         menu.CancelBtn = Btn("DialogCancelBtn", menu.RootObject, menu.OnCancelClick, 150, -300).gameObject;
@@ -329,7 +328,7 @@ public static class SceneBuilder
         menu.Title = Label("ImageMessageTitle", menu.RootObject, "", 0, 350);
         menu.Message = Label("ImageMessageText", menu.RootObject, "", 0, -200);
         menu.Picture = Img("ImageMessagePicture", menu.RootObject, "", 0, 100, 500, 300);
-        Btn("ImageMessageOkBtn", menu.RootObject, menu.OnOkClick, 0, -350);
+        Btn("ImageMessageOkBtn", menu.RootObject, menu.OnCancelClick, 0, -350);
         return menu;
     }
 

@@ -55,7 +55,7 @@ public class EnteranceAccountCheckMenu : PopUpDialogBoxMenu<EnteranceAccountChec
             return;
         }
 
-        Link.Server.PhpRequest<RestoreResponseModel>(NetworkConfig.AccountUrl, 15, OnEmailLogin, true,
+        Link.Server.PhpRequest<RestoreResponseModel>(NetworkConfig.AccountUrl, 15, (result, status, httpError) => OnEmailLogin(result, status, httpError, email), true,
             new[] { "order", "email" }, new[] { "emailLogin", email }, true);
     }
 
@@ -75,14 +75,14 @@ public class EnteranceAccountCheckMenu : PopUpDialogBoxMenu<EnteranceAccountChec
         StartEmailLoginProcess(email);
     }
 
-    private void OnEmailLogin(RestoreResponseModel result, bool status, bool httpError)
+    private void OnEmailLogin(RestoreResponseModel result, bool status, bool httpError, string email)
     {
         if (!status)
         {
             Link.DialogBox.Show("متاسفانه خطایی رخ داده است.".faConvert(), httpError ? DialogBoxTypeEnum.Connection : DialogBoxTypeEnum.Error, retry =>
             {
                 if (retry)
-                    StartEmailLoginProcess(null);
+                    StartEmailLoginProcess(email);
             });
             return;
         }

@@ -18,6 +18,12 @@ public class UiButton : MonoBehaviour
         SettingPanel.SetActive(!SettingPanel.activeSelf);
     }
 
+    public void OnShopClick()
+    {
+        ClickSound();
+        PopUpDialogBoxMenu<ShopMenu>.InitAndShowMenu(null, null, true);
+    }
+
     public void OffSetting()
     {
         SettingPanel.SetActive(false);

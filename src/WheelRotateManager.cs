@@ -7,7 +7,7 @@ using UnityEngine;
 public class WheelRotateManager : MonoBehaviour
 {
     public Transform wheel;
-    // Start angle of each sector, ascending from 0.
+    // Sector i spans from angle i to angle i + 1; the last one from 0 to the first angle.
     public float[] _sectorsAngles;
     public int[] Prizes;
     public float SpinTime = 4f;
@@ -25,8 +25,8 @@ public class WheelRotateManager : MonoBehaviour
         }
 
         int sector = Random.Range(0, _sectorsAngles.Length);
-        float sectorEnd = sector < _sectorsAngles.Length - 1 ? _sectorsAngles[sector + 1] : 360f;
-        float target = (_sectorsAngles[sector] + sectorEnd) / 2;
+        bool last = sector == _sectorsAngles.Length - 1;
+        float target = ((last ? 0 : _sectorsAngles[sector]) + _sectorsAngles[last ? 0 : sector + 1]) / 2;
         float start = wheel.eulerAngles.z;
 
         // Right turns go clockwise, so the angle falls; the extra turns come on top of the way to the sector.

@@ -80,12 +80,18 @@ public class MoreJobTests
     [Fact]
     public void Job20_HardSwipeSpinsTheWheelAndPaysTheSectorItStopsOn()
     {
-        Game.Start();
-        Assert.Contains("Wheel spin", Game.Log("tap WheelBtn", "swipe WheelDisc 600", "wait 5"));
-        var wheel = Game.Find<WheelRotateManager>("PrizeWheel");
-        int sector = (int)(wheel.wheel.eulerAngles.z / 45);
-        Assert.Equal(sector * 45 + 22.5f, wheel.wheel.eulerAngles.z, 1);
-        Assert.Equal(wheel.Prizes[sector].ToString(), Game.Text("TopCoinsCount"));
+        // The sector is drawn at random: fresh starts spin until the last one, read from 0 to the first angle, has come.
+        for (int spin = 0, sector = -1; sector != 7 && spin < 60; spin++)
+        {
+            Game.Start();
+            var log = Game.Log("tap WheelBtn", "swipe WheelDisc 600", "wait 5");
+            sector = int.Parse(Regex.Match(log, @"Wheel stopped on sector (\d)").Groups[1].Value);
+            var wheel = Game.Find<WheelRotateManager>("PrizeWheel");
+            var a = wheel._sectorsAngles;
+            // MasureSystem's tick reads sector i from a[i] to a[i + 1] and the last from 0 to a[0].
+            Assert.InRange(wheel.wheel.eulerAngles.z, sector < 7 ? a[sector] : 0, sector < 7 ? a[sector + 1] : a[0]);
+            Assert.Equal(wheel.Prizes[sector].ToString(), Game.Text("TopCoinsCount"));
+        }
     }
 
     [Fact]
@@ -125,6 +131,8 @@ public class MoreJobTests
         ((ImageMessageMenu)Menu<MessageMenu>.Instance).Show("عنوان", "پیام", new Sprite("Gift"));
         Assert.Equal("پیام", Game.Text("ImageMessageText"));
         Assert.Equal("Gift", Game.Find<Image>("ImageMessagePicture").sprite.name);
+        Game.Play("wait 1", "tap ImageMessageOkBtn", "wait 1");
+        Assert.False(Shown<MessageMenu>());
 
         var offer = new GameObject("Offer").AddComponent<OfferMenu>();
         offer.CoinCountLabel = offer.gameObject.AddComponent<Text>();

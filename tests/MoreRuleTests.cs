@@ -57,6 +57,32 @@ public class MoreRuleTests
     }
 
     [Fact]
+    public void RestoreByEmailRetriesTheSameAddressAfterALostConnection()
+    {
+        Game.Start(deviceId: "device-2");
+        Game.WaitFor(Shown<MultipleAccountLoginMenu>);
+        Game.Play("wait 1", "tap LoginByEmailBtn", "wait 1", "type InputValue sara@example.com");
+        var url = Environment.GetEnvironmentVariable("GAME_SERVER_URL");
+        try
+        {
+            Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://localhost:1");
+            Game.Play("tap InputOkBtn");
+            Game.WaitFor(Shown<DialogBoxMenu>);
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("GAME_SERVER_URL", url);
+        }
+        var log = Game.Capture(() =>
+        {
+            Game.Play("wait 1", "tap DialogOkBtn");
+            Game.WaitFor(() => GameManager.Profile.Wallet.Coin == 750);
+        });
+        Assert.DoesNotContain("ERROR", log);
+        Assert.True(MenuManager.Instance.IsTopMenu(Menu<MainMenu>.Instance));
+    }
+
+    [Fact]
     public void TimerClockSplitsSecondsIntoDaysHoursMinutesSeconds()
     {
         Game.Start();
@@ -137,6 +163,8 @@ public class MoreRuleTests
         {
             Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://localhost:1");
             Tester(1);
+            Game.WaitFor(Shown<DialogBoxMenu>);
+            Game.Play("wait 1", "tap DialogOkBtn", "wait 1");
             Game.WaitFor(Shown<DialogBoxMenu>);
         }
         finally

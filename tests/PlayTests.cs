@@ -59,7 +59,7 @@ public class PlayTests
     {
         Game.Start();
         bool? answer = null;
-        Link.DialogBox.Show("?", DialogBoxTypeEnum.Question, ok => answer = ok);
+        Link.DialogBox.Show("?", DialogBoxTypeEnum.Error, ok => answer = ok);
         var root = Game.Find("DialogBoxRoot").transform;
         Assert.Equal(0, root.localScale.x);
         Game.Play("back", "wait 0.6");
@@ -67,9 +67,10 @@ public class PlayTests
         Assert.Equal(1, root.localScale.x, 3);
 
         Game.Play("back", "wait 0.2");
-        Assert.False(answer);
+        Assert.Null(answer);
         Assert.NotNull(Game.Find("DialogBox(Clone)"));
         Game.Play("wait 0.3");
+        Assert.False(answer);
         Assert.Null(Game.Find("DialogBox(Clone)"));
 
         Assert.DoesNotContain("quit", Game.Log("tap PlayBtn", "back"));
