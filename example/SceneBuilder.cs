@@ -211,7 +211,6 @@ public static class SceneBuilder
     static Menu BuildMainMenu(GameObject wheelPanel)
     {
         var menu = NewMenu<MainMenu>("MainMenu", true, false);
-        menu.ProgressLabel = Label("ProgressLabel", menu.transform, "", 0, 300);
         var play = Btn("PlayBtn", menu.transform, menu.OnPlayClick, 0, 0);
         play.gameObject.AddComponent<TweenerBtn>().Loop = true;
         Btn("PlusBtn", menu.transform, menu.OnPlusClick, 0, -250);
@@ -266,7 +265,6 @@ public static class SceneBuilder
     static Menu BuildLevelMenu()
     {
         var menu = NewMenu<LevelMenu>("LevelMenu", false, false);
-        menu.SeasonLabel = Label("SeasonLabel", menu.transform, "", 0, 700);
         menu.CharacterHolder = Obj("LevelCharacter", menu.transform, 0, 450).transform;
         menu.LevelButtonsHolder = Obj("LevelButtons", menu.transform, 0, -100, 900, 900).transform;
         menu.LockSprite = Sprite("LevelLocked");
@@ -288,7 +286,6 @@ public static class SceneBuilder
         menu.Character.IntroMusicStar = Resources.Load<AudioClip>("Sounds/PlusIntroStar");
 
         var tester = Obj("CrossyTester", menu.transform, 0, -300, 900, 800).AddComponent<CrossyTester>();
-        menu.Tester = tester;
         tester.LevelLabel = Label("LevelLabel", tester.transform, "", 0, 300);
         tester.DesignLabel = Label("DesignLabel", tester.transform, "", 0, 200);
         var input = Obj("LevelNumberInput", tester.transform, 0, 80, 400, 100).AddComponent<InputField>();
@@ -385,9 +382,7 @@ public static class SceneBuilder
         pager.Scroll = Obj("ShopPages", menu.RootObject).transform;
         pager.MoveObj = pager.Scroll;
         pager.MiddlePos = Obj("ShopMiddle", menu.RootObject).transform;
-        menu.Pager = pager;
         var pages = new List<GameObject>();
-        var items = new List<ShopItem>();
         for (int i = 0; i < menu.ItemCoins.Length; i++)
         {
             var page = Obj("ShopPage" + i, pager.Scroll, 800 * i, 0, 800, 700);
@@ -400,10 +395,8 @@ public static class SceneBuilder
             item.NewCostItem = Label("ShopOfferCost" + i, item.OfferPanel.transform, i == 2 ? "49000" : "");
             item.discontPercentItem = Label("ShopOfferPercent" + i, item.OfferPanel.transform, i == 2 ? "30%" : "");
             Btn("BuyBtn" + i, page.transform, item.PurchaseBtn, 0, -250);
-            items.Add(item);
         }
         pager.PageNavItems = pages.ToArray();
-        menu.Items = items.ToArray();
         Btn("ShopCloseBtn", menu.RootObject, menu.OnCancelClick, 350, 400);
         return menu;
     }

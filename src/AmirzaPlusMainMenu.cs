@@ -7,7 +7,6 @@ public class AmirzaPlusMainMenu : SimpleMenu<AmirzaPlusMainMenu>
 {
     public static string DefBundleName = "DefaultBundle";
 
-    public CrossyTester Tester;
     public PlusCharacter Character;
 
     private void OnEnable()

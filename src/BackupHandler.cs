@@ -21,7 +21,5 @@ public static class BackupHandler
             Menu<MultipleAccountLoginMenu>.Instance.CloseMenu(null, true);
         if (Menu<EnteranceAccountCheckMenu>.Instance != null && Menu<EnteranceAccountCheckMenu>.Instance.gameObject.activeSelf)
             Menu<EnteranceAccountCheckMenu>.Instance.CloseMenu(null, true);
-        if (Menu<MainMenu>.Instance != null)
-            Menu<MainMenu>.Instance.UpdateProgress();
     }
 }

@@ -3,8 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// Opens the dialog pop-up; the type decides the buttons: a message has OK only, an error or a lost
-/// connection offers retry and cancel, a question yes and no. The callback gets the choice once the
-/// dialog has left the menu stack, so it may open or close other menus.
+/// connection offers retry and cancel. The callback gets the choice once the dialog has left the menu
+/// stack, so it may open or close other menus.
 /// </summary>
 public class DialogBox : MonoBehaviour
 {

@@ -16,9 +16,6 @@ public class DialogBoxMenu : PopUpDialogBoxMenu<DialogBoxMenu>
             case DialogBoxTypeEnum.Connection:
                 OkLabel.text = "تلاش مجدد".faConvert();
                 break;
-            case DialogBoxTypeEnum.Question:
-                OkLabel.text = "بله".faConvert();
-                break;
             default:
                 OkLabel.text = "باشه".faConvert();
                 break;

@@ -7,9 +7,9 @@ public enum SoundEnum
     MainMusic, GameMusic
 }
 
-public enum DialogBoxTypeEnum { Message, Error, Connection, Question }
+public enum DialogBoxTypeEnum { Message, Error, Connection }
 
-public enum SocialNetworkType { None, Telegram, Instagram, WhatsApp }
+public enum SocialNetworkType { None }
 
 public enum VASproviderNameEnum { None }
 

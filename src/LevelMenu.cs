@@ -15,7 +15,6 @@ public class LevelMenu : SimpleMenu<LevelMenu>
     public Button LevelButtonPrefab;
     public Transform LevelButtonsHolder;
     public Transform CharacterHolder;
-    public Text SeasonLabel;
     public Sprite LockSprite, UnlockSprite;
 
     private readonly List<Button> LevelButtons = new List<Button>();
@@ -28,7 +27,6 @@ public class LevelMenu : SimpleMenu<LevelMenu>
             Destroy(Character);
         Character = Instantiate(character, CharacterHolder, false);
 
-        SeasonLabel.text = string.Format("فصل {0}".faConvert(), GameManager.SelectedSeasonDb.SeasonId + 1);
         CreateButtons();
         StartCoroutine(EnableButtonsAfterMapMove());
     }

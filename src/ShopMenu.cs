@@ -2,9 +2,7 @@ using Linker;
 
 public class ShopMenu : PopUpDialogBoxMenu<ShopMenu>
 {
-    public ShopItem[] Items;
     public int[] ItemCoins;
-    public Swap Pager;
 
     /// <summary>
     /// Coins are added only when the store answers that the item was paid for.

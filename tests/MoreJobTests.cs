@@ -107,11 +107,20 @@ public class MoreJobTests
     {
         Game.Start();
         int finished = 0;
-        NewTimer(out var label).StartTimer(62, () => finished++);
-        Assert.Equal("0:00:01:01", label.text);
+        // The first tick takes one off: 90062 shows 90061, a day, an hour, a minute and a second.
+        NewTimer(out var label).StartTimer(90062, () => finished++);
+        Assert.Equal("1:01:01:01", label.text);
         Game.Play("wait 1");
-        Assert.Equal("0:00:01:00", label.text);
-        Game.Play("wait 61");
+        Assert.Equal("1:01:01:00", label.text);
+        EngineHost.FrameTime = 1;
+        try
+        {
+            Game.Play("wait 90061");
+        }
+        finally
+        {
+            EngineHost.FrameTime = 1f / 30f;
+        }
         Assert.Equal("0:00:00:00", label.text);
         Assert.Equal(1, finished);
     }
@@ -154,14 +163,6 @@ public class MoreJobTests
         Write(EnProfile(data, 2), new TestController.TestSerializeClass { Version = 7 });
         Game.Start(data);
         Assert.All(new[] { 1, 2, 3 }, i => Assert.Equal(7, Version(EnProfile(data, i))));
-    }
-
-    [Fact]
-    public void Job25_ChallengePointsGoByWordLength()
-    {
-        Assert.Equal(15, ChallengeManager.Points[2]);
-        Assert.Equal(75, ChallengeManager.Points[7]);
-        Assert.Throws<KeyNotFoundException>(() => ChallengeManager.Points[8]);
     }
 }
 

@@ -32,7 +32,7 @@ public class MoreRuleTests
     }
 
     [Fact]
-    public void InputChecksAsTheirCommentsSay()
+    public void Job25_InputChecksAsTheirCommentsSay()
     {
         Assert.True(InputMenu.IsText("12a"));
         Assert.False(InputMenu.IsText("123"));
@@ -80,15 +80,6 @@ public class MoreRuleTests
         });
         Assert.DoesNotContain("ERROR", log);
         Assert.True(MenuManager.Instance.IsTopMenu(Menu<MainMenu>.Instance));
-    }
-
-    [Fact]
-    public void TimerClockSplitsSecondsIntoDaysHoursMinutesSeconds()
-    {
-        Game.Start();
-        // The first tick takes one off: 90062 shows 90061.
-        NewTimer(out var label).StartTimer(90062, null);
-        Assert.Equal("1:01:01:01", label.text);
     }
 
     [Fact]

@@ -38,7 +38,6 @@ public static class Go
 
     public static int Letters() => Regex.Matches(Game.Screen(), @"TileLetter \(.*img=Letters/").Count;
 
-    public static string Fa(string text, params object[] args) => string.Format(text.faConvert(), args);
 }
 
 public class PlayTests
@@ -51,7 +50,6 @@ public class PlayTests
         Game.Play("drag م ا ر", "drag ر ا م", "wait 2");
 
         Assert.Contains("Profile: season 0 level 1", Game.Capture(() => Game.Start(path)));
-        Assert.Equal(Go.Fa("فصل {0} - مرحله {1}", 1, 2), Game.Text("ProgressLabel"));
     }
 
     [Fact]
@@ -110,7 +108,8 @@ public class PlayTests
         Assert.Null(Game.Find("Map1"));
 
         Game.Play("tap Season0Btn", "wait 1.5");
-        Assert.Equal(Go.Fa("فصل {0}", 1), Game.Text("SeasonLabel"));
+        Assert.Equal(0, GameManager.SelectedSeasonDb.SeasonId);
+        Assert.NotNull(Game.Find("LevelMenu(Clone)"));
     }
 
     [Fact]

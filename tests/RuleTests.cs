@@ -147,6 +147,7 @@ public class RuleTests
         Assert.Contains("Dialog (Message)", Game.Log("tap Season3Btn"));
         Assert.Null(Game.Find("LevelMenu(Clone)"));
         Game.Play("wait 0.6", "tap DialogOkBtn", "wait 0.5", "tap Season2Btn", "wait 1.5");
-        Assert.Equal(Go.Fa("فصل {0}", 3), Game.Text("SeasonLabel"));
+        Assert.Equal(2, GameManager.SelectedSeasonDb.SeasonId);
+        Assert.NotNull(Game.Find("LevelMenu(Clone)"));
     }
 }

@@ -11,9 +11,6 @@ public struct Vector2
 
     public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
     public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
-    public override bool Equals(object o) => o is Vector2 v && x == v.x && y == v.y;
-    public override int GetHashCode() => HashCode.Combine(x, y);
-    public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2})", x, y);
 }
 
 public struct Vector3
@@ -121,9 +118,6 @@ public struct Quaternion
         var t = 2f * Vector3.Cross(u, v);
         return v + q.w * t + Vector3.Cross(u, t);
     }
-
-    public override bool Equals(object o) => o is Quaternion q && x == q.x && y == q.y && z == q.z && w == q.w;
-    public override int GetHashCode() => HashCode.Combine(x, y, z, w);
 }
 
 public struct Color
