@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Runtime.Serialization.Formatters.Binary;
@@ -171,6 +170,23 @@ public static class More
     public static void Tester(int level)
     {
         Game.Play("tap PlusBtn", "wait 3", "type LevelNumberInput " + level, "tap Design1Btn", "tap TesterPlayBtn");
+    }
+
+    /// <summary>
+    /// Runs the action with the game pointed at a port where no server answers.
+    /// </summary>
+    public static void ServerDown(System.Action action)
+    {
+        var url = System.Environment.GetEnvironmentVariable("GAME_SERVER_URL");
+        try
+        {
+            System.Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://localhost:1");
+            action();
+        }
+        finally
+        {
+            System.Environment.SetEnvironmentVariable("GAME_SERVER_URL", url);
+        }
     }
 
     public static bool Shown<T>() where T : Menu<T> => Menu<T>.Instance != null && Menu<T>.Instance.gameObject.activeInHierarchy;

@@ -62,17 +62,11 @@ public class MoreRuleTests
         Game.Start(deviceId: "device-2");
         Game.WaitFor(Shown<MultipleAccountLoginMenu>);
         Game.Play("wait 1", "tap LoginByEmailBtn", "wait 1", "type InputValue sara@example.com");
-        var url = Environment.GetEnvironmentVariable("GAME_SERVER_URL");
-        try
+        ServerDown(() =>
         {
-            Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://localhost:1");
             Game.Play("tap InputOkBtn");
             Game.WaitFor(Shown<DialogBoxMenu>);
-        }
-        finally
-        {
-            Environment.SetEnvironmentVariable("GAME_SERVER_URL", url);
-        }
+        });
         var log = Game.Capture(() =>
         {
             Game.Play("wait 1", "tap DialogOkBtn");
@@ -149,19 +143,13 @@ public class MoreRuleTests
     public void TesterShowsTheErrorWhenTheServerIsDownAndRetriesOnOk()
     {
         Game.Start();
-        var url = Environment.GetEnvironmentVariable("GAME_SERVER_URL");
-        try
+        ServerDown(() =>
         {
-            Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://localhost:1");
             Tester(1);
             Game.WaitFor(Shown<DialogBoxMenu>);
             Game.Play("wait 1", "tap DialogOkBtn", "wait 1");
             Game.WaitFor(Shown<DialogBoxMenu>);
-        }
-        finally
-        {
-            Environment.SetEnvironmentVariable("GAME_SERVER_URL", url);
-        }
+        });
         Assert.Equal("متاسفانه خطایی رخ داده است.".faConvert(), Game.Text("DialogMessage"));
         Game.Play("wait 1", "tap DialogOkBtn");
         Game.WaitFor(() => Link.LevelMg.gameObject.activeSelf);

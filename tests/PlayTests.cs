@@ -37,7 +37,6 @@ public static class Go
     public static Match[] Tiles() => Regex.Matches(Game.Screen(), @"Tile\(Clone\) \((-?\d+),(-?\d+)\)(.*)").ToArray();
 
     public static int Letters() => Regex.Matches(Game.Screen(), @"TileLetter \(.*img=Letters/").Count;
-
 }
 
 public class PlayTests
