@@ -38,7 +38,7 @@ public class BannerBtnAnimation : MonoBehaviour
         IconStage.enabled = false;
         IconStageBg.SetActive(false);
         // Starts from zero scale so the button pops in to 1.1 and then settles at 1.
-        BtnTransform.DOScale(new Vector3(0, 0), 0.1f);
+        BtnTransform.localScale = new Vector3(0, 0);
         StartAnim();
     }
 

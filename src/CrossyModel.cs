@@ -87,9 +87,12 @@ public class CrossySeasonsClass
             // empty hash and CRC.
             if (SeasonName == AmirzaPlusMainMenu.DefBundleName)
                 return new SeasonBundleInfPlatformoModel(SeasonName);
-            // Only the Android list is searched, even on iOS; a name with no match yields null
-            // from Find.
+            // The running platform's list is searched; a name with no match yields null from Find.
+#if UNITY_IOS
+            return Linker.Link.CrossyHandler.CrossyInfo.BundleInfo.Ios.Find(x => x.BundleName == SeasonName);
+#else
             return Linker.Link.CrossyHandler.CrossyInfo.BundleInfo.Android.Find(x => x.BundleName == SeasonName);
+#endif
         }
         Debug.LogError("Bundle info not found for " + SeasonName);
         return null;

@@ -105,9 +105,9 @@ public class LearnHand : MonoBehaviour
 
     public void Close()
     {
-        // KillAll stops every active DOTween tween, not only this hand's loop, so other running
-        // animations stop too.
-        DOTween.KillAll();
+        // Stops only this hand's fade and move loop.
+        DOTween.Kill(Img);
+        DOTween.Kill(Trans);
         Img.color = new Color(255, 255, 255, 0);
         gameObject.SetActive(false);
     }

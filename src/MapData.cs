@@ -115,7 +115,7 @@ public class MapData : MonoBehaviour
             CurrentSasonIndex = CurrentSasonIndex + 1;       
 
             // Movement
-            Vector2 targetSeasonPosition = new Vector2(MiddlePos.position.x - seasonbuttonList[CurrentSasonIndex].transform.localPosition.x, 0);
+            Vector2 targetSeasonPosition = new Vector2(MiddlePos.localPosition.x - seasonbuttonList[CurrentSasonIndex].transform.localPosition.x, 0);
             contentPanel.DOLocalMove(targetSeasonPosition, 0.8f).SetEase(Ease.OutBack, 2f);
 
             // Can Run again
@@ -139,7 +139,7 @@ public class MapData : MonoBehaviour
            
 
             // Movement
-            Vector2 targetSeasonPosition = new Vector2(MiddlePos.position.x - seasonbuttonList[CurrentSasonIndex].transform.localPosition.x, 0);
+            Vector2 targetSeasonPosition = new Vector2(MiddlePos.localPosition.x - seasonbuttonList[CurrentSasonIndex].transform.localPosition.x, 0);
             contentPanel.DOLocalMove(targetSeasonPosition, 0.8f).SetEase(Ease.OutBack, 2f);
         }
         else
@@ -152,7 +152,7 @@ public class MapData : MonoBehaviour
     public void StayInSeason()
     {
         // Movement
-        Vector2 targetSeasonPosition = new Vector2(MiddlePos.position.x - seasonbuttonList[CurrentSasonIndex].transform.localPosition.x, 0);
+        Vector2 targetSeasonPosition = new Vector2(MiddlePos.localPosition.x - seasonbuttonList[CurrentSasonIndex].transform.localPosition.x, 0);
         contentPanel.DOLocalMove(targetSeasonPosition, 0.4f).SetEase(Ease.OutBack, 1f);
     }
 

@@ -167,9 +167,7 @@ public class PatternDrawer : MonoBehaviour
 				if ( grid == null )
 				{
 					grid                                             = Instantiate( EmptyGrid, Linker.Link.LevelMg.AnswerSection, false );
-					// Writes to the last ActiveWords entry, which is the matching word only when
-					// it was just added.
-					ActiveWords[ActiveWords.Count - 1].Grid = grid;
+					( solvedWord ?? ActiveWords[ActiveWords.Count - 1] ).Grid = grid;
 				}
 				grid.gameObject.transform.localPosition = initPos;
 				grid.cellSize                           = new Vector3( tileWidth, tileWidth );
@@ -194,9 +192,7 @@ public class PatternDrawer : MonoBehaviour
 					tiles.Add( tile );
 				}
 				Linker.Link.LevelMg.Tiles.Add( tiles );
-				// TilesId is set on the last ActiveWords entry, which is the current word only
-				// when it was just added.
-				ActiveWords[ActiveWords.Count - 1].TilesId = Linker.Link.LevelMg.Tiles.Count - 1;
+				( solvedWord ?? ActiveWords[ActiveWords.Count - 1] ).TilesId = Linker.Link.LevelMg.Tiles.Count - 1;
 				initPos                                                -= new Vector3( 0, tileWidth + spaceBetweenTile );
 			}
 		}
@@ -260,7 +256,7 @@ public class PatternDrawer : MonoBehaviour
 							tiles.Add( tile );
 						}
 						Linker.Link.LevelMg.Tiles.Add( tiles );
-						ActiveWords[ActiveWords.Count - 1].TilesId = Linker.Link.LevelMg.Tiles.Count - 1;
+						( solvedWord ?? ActiveWords[ActiveWords.Count - 1] ).TilesId = Linker.Link.LevelMg.Tiles.Count - 1;
 
 						if ( j != colCount - 1 )
 						{
@@ -406,8 +402,8 @@ public class PatternDrawer : MonoBehaviour
 								// shared tile shows one letter.
 								if ( ch != mChar )
 								{
-									Linker.Link.LevelMg.LabelAnswerWords[i] = ReplaceCharAtIndex( Linker.Link.CrossyHandler.CrossyInfo.DesignModel.Words[i].word, 'ا', j );
-									Linker.Link.LevelMg.LabelAnswerWords[k] = ReplaceCharAtIndex( Linker.Link.CrossyHandler.CrossyInfo.DesignModel.Words[k].word, 'ا', l );
+									Linker.Link.LevelMg.LabelAnswerWords[i] = ReplaceCharAtIndex( Linker.Link.LevelMg.LabelAnswerWords[i], 'ا', j );
+									Linker.Link.LevelMg.LabelAnswerWords[k] = ReplaceCharAtIndex( Linker.Link.LevelMg.LabelAnswerWords[k], 'ا', l );
 								}
 
 								tile      = mainTile;

@@ -61,7 +61,7 @@ public class Swap : MonoBehaviour , IBeginDragHandler, IEndDragHandler, IDragHan
         // pages rather than reading PageNavItems.Length.
         if ((CurPageId == 0 && Xamount > 0) || (CurPageId == 2 && Xamount < 0))
             return;
-        if (Xamount < 3 || Xamount > -3)
+        if (Xamount < 3 && Xamount > -3)
             Scroll.position = curPos;
     }
 

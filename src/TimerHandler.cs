@@ -33,6 +33,7 @@ public class TimerHandler : MonoBehaviour
         SecondsLeft = seconds;
         CheckOnPause = checkOnPause;
         Running = true;
+        StopAllCoroutines();
         StartCoroutine(Timer());
     }
 

@@ -22,9 +22,8 @@ public class TweenerBtn : MonoBehaviour
 
 	public void OnEnable()
 	{
-		// This stops every tween with id 20 anywhere, not just this button's loop, so all pulsing
-		// buttons restart in step.
-		DOTween.Kill(20);
+		// Stops this button's own loop, so a re-enabled button never runs two.
+		DOTween.Kill(this);
 		if (Loop)
 		{
 			base.transform.localScale = new Vector3(1f, 1f, 1f);
@@ -71,9 +70,9 @@ public class TweenerBtn : MonoBehaviour
 			sequence.PrependInterval(0.5f);
 			sequence.Append(TransformObj.transform.DOScale(new Vector3(1f, 1f, 1f), 0.5f).SetEase(Ease.InBack));
 			sequence.PrependInterval(0.4f);
-			// -1 loops forever, until a Kill on id 20.
+			// -1 loops forever, until a Kill on this button.
 			sequence.SetLoops(-1);
-			sequence.SetId(20).Play();
+			sequence.SetId(this).Play();
 		}
 	}
 }

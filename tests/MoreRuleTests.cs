@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Threading;
+using DG.Tweening;
 using Linker;
 using UnityEngine;
 using Xunit;
@@ -88,7 +89,9 @@ public class MoreRuleTests
         var other = NewTimer(out _);
         other.StartTimer(2, () => stopped++);
         other.StopTimer();
-        Game.Play("wait 5");
+        Game.Play("wait 2");
+        Assert.Equal(0, restarted);
+        Game.Play("wait 3");
         Assert.Equal(1, restarted);
         Assert.Equal(0, stopped);
     }
@@ -218,7 +221,11 @@ public class MoreRuleTests
         At(1);
         Game.Play("wait 1");
         At(0);
+        var other = Game.Find("PlayBtn").transform;
+        other.DOMove(new Vector3(1, 0), 1);
         hand.Close();
+        Game.Play("wait 1.05");
+        Assert.Equal(1, other.position.x, 3);
         hand.Show(0, 1, 2);
         Game.Play("wait 3.05");
         At(2);
@@ -240,6 +247,10 @@ public class MoreRuleTests
     public void PlayButtonPulsesCharacterCloudLocksBackAndPlusCharacterAnimates()
     {
         Game.Start();
+        var other = new GameObject("OtherBtn");
+        other.SetActive(false);
+        other.AddComponent<TweenerBtn>().Loop = true;
+        other.SetActive(true);
         var play = Game.Find("PlayBtn").transform;
         float largest = 0;
         for (int i = 0; i < 40; i++)

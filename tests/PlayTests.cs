@@ -99,8 +99,9 @@ public class PlayTests
         Assert.Contains("particles", Go.Seen("Season0CurrentParticle"));
         Assert.Contains("img=SeasonLocked", Go.Seen("Season1Btn"));
 
+        Game.Find("Map0Middle").transform.localPosition = new Vector3(100, 0);
         Game.Play("swipe Map0Swap -150", "wait 1");
-        Assert.Equal(540, Go.X("Season1Btn"), 0);
+        Assert.Equal(640, Go.X("Season1Btn"), 0);
 
         Game.Play("tap Map0NextBtn", "wait 1");
         Assert.Contains("img=NextMapLocked", Go.Seen("Map0NextBtn"));

@@ -75,6 +75,28 @@ public class RuleTests
         Assert.Equal(5, Go.Tiles().Length);
     }
 
+    [Fact]
+    public void ALayoutAgainGivesEachKeptWordItsOwnGridAndTileIndex()
+    {
+        Game.Start();
+        Link.LevelMg.ShowScreen();
+        var pattern = Link.LevelMg.Pattern;
+        void Draw(int columns, params string[] words)
+        {
+            pattern.CreatePattern(columns, words.ToList());
+            for (int i = 0; i < words.Length; i++)
+            {
+                var word = pattern.ActiveWords.Find(x => x.Word == words[i]);
+                Assert.Equal(i, word.TilesId);
+                if (columns == 1)
+                    Assert.Same(word.Grid.transform, word.Tiles[0].transform.parent);
+            }
+        }
+        Draw(1, "abc", "abcd");
+        Draw(2, "ab", "abc");
+        Draw(1, "abc", "abcd");
+    }
+
     [Theory]
     [InlineData(1, "drag م ا ر ا", "Wrong word: ما", "NotFound")]
     [InlineData(1, "drag م ا ر|drag م ا ر", "Word repeated: مار", "Duplicated")]
