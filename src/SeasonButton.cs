@@ -1,5 +1,3 @@
-using System.Runs;
-using System.Runs.AnotherCastleDemo;
 using DG.Tweening;
 using Linker;
 using UnityEngine;

@@ -1,5 +1,3 @@
-using System.Runs;
-using System.Runs.AnotherCastleDemo;
 using Linker;
 using UnityEngine;
 using UnityEngine.UI;

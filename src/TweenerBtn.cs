@@ -1,5 +1,4 @@
 using System.Collections;
-using System.Runs;
 using DG.Tweening;
 using UnityEngine;
 
