@@ -79,14 +79,14 @@ public class CrossySeasonsClass
     /// Resolves this season's bundle details; returns null and logs an error when no bundle info
     /// has been received yet.
     /// </summary>
-    public SeasonBundleInfPlatformoModel BundleInfo()
+    public SeasonBundleInfoPlatformModel BundleInfo()
     {
         if (Linker.Link.CrossyHandler.CrossyInfo != null && Linker.Link.CrossyHandler.CrossyInfo.BundleInfo != null)
         {
             // The default bundle has no server entry, so a name-only record is built for it with
             // empty hash and CRC.
             if (SeasonName == AmirzaPlusMainMenu.DefBundleName)
-                return new SeasonBundleInfPlatformoModel(SeasonName);
+                return new SeasonBundleInfoPlatformModel(SeasonName);
             // The running platform's list is searched; a name with no match yields null from Find.
 #if UNITY_IOS
             return Linker.Link.CrossyHandler.CrossyInfo.BundleInfo.Ios.Find(x => x.BundleName == SeasonName);
@@ -102,25 +102,25 @@ public class CrossySeasonsClass
 [Serializable]
 public class SeasonBundleInfoModel
 {
-    public List<SeasonBundleInfPlatformoModel> Android = new List<SeasonBundleInfPlatformoModel>();
-    public List<SeasonBundleInfPlatformoModel> Ios = new List<SeasonBundleInfPlatformoModel>();
+    public List<SeasonBundleInfoPlatformModel> Android = new List<SeasonBundleInfoPlatformModel>();
+    public List<SeasonBundleInfoPlatformModel> Ios = new List<SeasonBundleInfoPlatformModel>();
 }
 
 [Serializable]
-public class SeasonBundleInfPlatformoModel
+public class SeasonBundleInfoPlatformModel
 {
     public String BundleName;
     public String Hash;
     public String Crc;
 
-    public SeasonBundleInfPlatformoModel()
+    public SeasonBundleInfoPlatformModel()
     {
     }
 
     /// <summary>
     /// Used for the default bundle, which needs only a name.
     /// </summary>
-    public SeasonBundleInfPlatformoModel(string bundleName)
+    public SeasonBundleInfoPlatformModel(string bundleName)
     {
         BundleName = bundleName;
     }
