@@ -19,14 +19,14 @@ public class ShopItem : MonoBehaviour
 
 	public void DiscountEnableItem(string NewCost, string DiscontOffer)
 	{
-		OfferPanel.SetActive(value: true);
+		OfferPanel.SetActive(true);
 		NewCostItem.text = NewCost;
 		discontPercentItem.text = DiscontOffer;
 	}
 
 	public void DisableDiscount()
 	{
-		OfferPanel.SetActive(value: false);
+		OfferPanel.SetActive(false);
 	}
 
 	public void PurchaseBtn()

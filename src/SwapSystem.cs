@@ -2,7 +2,7 @@ using Linker;
 using UnityEngine;
 using UnityEngine.EventSystems;
 
-public class SwapSystem : MonoBehaviour, IBeginDragHandler, IEndDragHandler, IDragHandler, IEventSystemHandler
+public class SwapSystem : MonoBehaviour, IBeginDragHandler, IEndDragHandler, IDragHandler
 {
 	private Vector3 screenPoint;
 
@@ -22,8 +22,8 @@ public class SwapSystem : MonoBehaviour, IBeginDragHandler, IEndDragHandler, IDr
 
 	private void Start()
 	{
-		BaseMap = base.gameObject.GetComponentInParent<MapData>();
-		SwapPos = base.transform;
+		BaseMap = gameObject.GetComponentInParent<MapData>();
+		SwapPos = transform;
 	}
 
 	public void OnBeginDrag(PointerEventData eventData)
@@ -45,18 +45,18 @@ public class SwapSystem : MonoBehaviour, IBeginDragHandler, IEndDragHandler, IDr
 		if (!Menu<LevelMenu>.Instance.AnimateRun)
 		{
 			// Only the pointer's x is followed, so the drag moves sideways only.
-			Vector3 position = new Vector3(Input.mousePosition.x, screenPointSwap.y, screenPointSwap.z);
-			Vector3 position2 = Camera.main.ScreenToWorldPoint(position) + offsetSwap;
-			SwapPos.position = position2;
+			Vector3 swapScreenPos = new Vector3(Input.mousePosition.x, screenPointSwap.y, screenPointSwap.z);
+			Vector3 swapWorldPos = Camera.main.ScreenToWorldPoint(swapScreenPos) + offsetSwap;
+			SwapPos.position = swapWorldPos;
 			// Xamount is the world x of the swap handle, and it starts from 0 after SwapSetZero.
 			Xamount = SwapPos.position.x;
-			Vector3 position3 = new Vector3(Input.mousePosition.x, screenPoint.y, screenPoint.z);
-			Vector3 position4 = Camera.main.ScreenToWorldPoint(position3) + offset;
+			Vector3 scrollScreenPos = new Vector3(Input.mousePosition.x, screenPoint.y, screenPoint.z);
+			Vector3 scrollWorldPos = Camera.main.ScreenToWorldPoint(scrollScreenPos) + offset;
 			// The visible scroll follows the pointer only while the handle stays within ±3 world
 			// units; past that it stays where it is.
 			if (Xamount < 3f && Xamount > -3f)
 			{
-				Scroll.position = position4;
+				Scroll.position = scrollWorldPos;
 			}
 		}
 	}

@@ -25,13 +25,13 @@ public class TweenerBtn : MonoBehaviour
 		DOTween.Kill(this);
 		if (Loop)
 		{
-			base.transform.localScale = new Vector3(1f, 1f, 1f);
+			transform.localScale = new Vector3(1f, 1f, 1f);
 			StartCoroutine(TweenLoopAnim());
 		}
 		else
 		{
 			// The button starts from zero scale so it can pop in.
-			base.transform.localScale = new Vector3(0f, 0f, 0f);
+			transform.localScale = new Vector3(0f, 0f, 0f);
 			StartCoroutine(TweenStartAnim());
 		}
 	}
@@ -63,11 +63,11 @@ public class TweenerBtn : MonoBehaviour
 		if (TransformObj.gameObject.activeInHierarchy)
 		{
 			Sequence sequence = DOTween.Sequence();
-			sequence.Append(TransformObj.transform.DOScale(new Vector3(LoopScale, LoopScale, LoopScale), 0.5f).SetEase(Ease.OutBack));
+			sequence.Append(TransformObj.DOScale(new Vector3(LoopScale, LoopScale, LoopScale), 0.5f).SetEase(Ease.OutBack));
 			// Both intervals are prepended, so each loop waits 0.9 s, grows for 0.5 s, then
 			// shrinks for 0.5 s: 1.9 s per cycle.
 			sequence.PrependInterval(0.5f);
-			sequence.Append(TransformObj.transform.DOScale(new Vector3(1f, 1f, 1f), 0.5f).SetEase(Ease.InBack));
+			sequence.Append(TransformObj.DOScale(new Vector3(1f, 1f, 1f), 0.5f).SetEase(Ease.InBack));
 			sequence.PrependInterval(0.4f);
 			// -1 loops forever, until a Kill on this button.
 			sequence.SetLoops(-1);
