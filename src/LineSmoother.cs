@@ -47,7 +47,7 @@ public class LineSmoother : MonoBehaviour
                 int segments = (int)(oiriginalDist / segmentSize);
                 for (int i = 1; i < segments; i++)
                 {
-                    var time = (float)i / (float)segments + j;
+                    var time = (float)i / segments + j;
                     Vector3 newPos = new Vector3(xCurve.Evaluate(time), yCurve.Evaluate(time), zCurve.Evaluate(time));
                     tmp.Add(newPos);
                 }

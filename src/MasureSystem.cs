@@ -46,9 +46,9 @@ public class MasureSystem : MonoBehaviour, IBeginDragHandler, IEndDragHandler, I
 		DesireRoation.rotation = wheelTransform.rotation;
 		Vector3 position = Camera.main.WorldToScreenPoint(wheelTransform.position);
 		Vector3 direction = Input.mousePosition - position;
-		// 57.29578 converts radians to degrees; Atan2 gives the pointer's angle around the wheel's
+		// Rad2Deg converts radians to degrees; Atan2 gives the pointer's angle around the wheel's
 		// screen position, so later drags are measured relative to this start.
-		startAngle = Mathf.Atan2(direction.y, direction.x) * 57.29578f;
+		startAngle = Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg;
 		StartCoroutine(Smooth());
 		StartCoroutine(SoundHandler());
 	}
@@ -62,7 +62,7 @@ public class MasureSystem : MonoBehaviour, IBeginDragHandler, IEndDragHandler, I
 
 		Vector3 position = Camera.main.WorldToScreenPoint(wheelTransform.position);
 		Vector3 direction = Input.mousePosition - position;
-		Localangle = Mathf.Atan2(direction.y, direction.x) * 57.29578f;
+		Localangle = Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg;
 		// The wheel turns by the change in pointer angle since the drag began, applied on top of
 		// the rotation captured at drag start.
 		Quaternion quaternion = Quaternion.AngleAxis(Localangle - startAngle, wheelTransform.forward);

@@ -139,7 +139,7 @@ public static class Mathf
 {
     public const float PI = (float)Math.PI;
     public const float Deg2Rad = PI / 180f;
-    public const float Rad2Deg = 180f / PI;
+    public const float Rad2Deg = 1f / Deg2Rad;
 
     public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
     public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
