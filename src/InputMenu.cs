@@ -30,28 +30,28 @@ public class InputMenu : PopUpDialogBoxMenu<InputMenu> {
    /// gives false.
    /// </summary>
    public static bool IsText(string input) {
-      bool c = false;
+      bool hasLetter = false;
 
-      foreach (Char d in input) {
-         if (Char.IsLetter(d)) {
-            c = true;
+      foreach (Char ch in input) {
+         if (Char.IsLetter(ch)) {
+            hasLetter = true;
             break;
          }
       }
 
-      return c;
+      return hasLetter;
    }
    public static bool IsEmail(string input) {
-      bool c = false;
+      bool hasLetter = false;
 
-      foreach (Char d in input) {
-         if (Char.IsLetter(d)) {
-            c = true;
+      foreach (Char ch in input) {
+         if (Char.IsLetter(ch)) {
+            hasLetter = true;
             break;
          }
       }
 
-      if (c) {
+      if (hasLetter) {
          return input.Contains("@") && input.Contains(".");
       } else {
          return true;

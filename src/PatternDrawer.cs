@@ -78,13 +78,13 @@ public class PatternDrawer : MonoBehaviour
 	/// <summary>
 	/// Ceiling division, e.g. 7 words over 2 columns gives 4 rows.
 	/// </summary>
-	private int GetRowCount( int colCount, List<string> sortedWords ) => RountToInt( sortedWords.Count / (float)colCount );
+	private int GetRowCount( int colCount, List<string> sortedWords ) => RoundUpToInt( sortedWords.Count / (float)colCount );
 
 	/// <summary>
 	/// Rounds up only for positive values; a negative fraction is truncated toward zero and not
 	/// raised.
 	/// </summary>
-	private int RountToInt( float value )
+	private int RoundUpToInt( float value )
 	{
 		int count = (int)value;
 		if ( count < value )
