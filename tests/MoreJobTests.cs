@@ -13,7 +13,7 @@ using static More;
 public class MoreJobTests
 {
     [Fact]
-    public void Job15_TesterDrawsTheServerCrosswordAndItsWordsPlay()
+    public void TesterDrawsTheServerCrosswordAndItsWordsPlay()
     {
         Game.Start();
         Tester(1);
@@ -27,7 +27,7 @@ public class MoreJobTests
     }
 
     [Fact]
-    public void Job16_BundleInfoComesFromTheHeldLevel()
+    public void BundleInfoComesFromTheHeldLevel()
     {
         Game.Start();
         var season = new CrossySeasonsClass { SeasonName = "plus_season2" };
@@ -40,7 +40,7 @@ public class MoreJobTests
     }
 
     [Fact]
-    public void Job17_RestoreWithoutEmailLoadsAndSavesTheDevicesAccount()
+    public void RestoreWithoutEmailLoadsAndSavesTheDevicesAccount()
     {
         var data = Game.Start(deviceId: "device-2");
         Game.WaitFor(Shown<MultipleAccountLoginMenu>);
@@ -51,7 +51,7 @@ public class MoreJobTests
     }
 
     [Fact]
-    public void Job18_NativeBannerOpensReportsItsClickAndClosesOnBack()
+    public void NativeBannerOpensReportsItsClickAndClosesOnBack()
     {
         Game.Start();
         var ad = Game.Find<NativeBannerHandler>("NativeBanner").Ad;
@@ -66,7 +66,7 @@ public class MoreJobTests
     }
 
     [Fact]
-    public void Job19_UnpaidPurchaseAddsNoCoins()
+    public void UnpaidPurchaseAddsNoCoins()
     {
         Game.Start();
         var log = Game.Log("tap ShopBtn", "wait 1", "tap BuyBtn0", "wait 1");
@@ -77,7 +77,7 @@ public class MoreJobTests
     }
 
     [Fact]
-    public void Job20_HardSwipeSpinsTheWheelAndPaysTheSectorItStopsOn()
+    public void HardSwipeSpinsTheWheelAndPaysTheSectorItStopsOn()
     {
         // The sector is drawn at random: fresh starts spin until the last one, read from 0 to the first angle, has come.
         for (int spin = 0, sector = -1; sector != 7 && spin < 60; spin++)
@@ -94,7 +94,7 @@ public class MoreJobTests
     }
 
     [Fact]
-    public void Job21_StartReplacesEarlierRemindersWithThree()
+    public void StartReplacesEarlierRemindersWithThree()
     {
         NotificationManager.Scheduled.Add(new ScheduledNotification { Title = "old" });
         Game.Start();
@@ -102,7 +102,7 @@ public class MoreJobTests
     }
 
     [Fact]
-    public void Job22_CountdownLabelCountsDownThenFinishes()
+    public void CountdownLabelCountsDownThenFinishes()
     {
         Game.Start();
         int finished = 0;
@@ -125,7 +125,7 @@ public class MoreJobTests
     }
 
     [Fact]
-    public void Job23_MenusAndOffersSetTheirTextsConverted()
+    public void MenusAndOffersSetTheirTextsConverted()
     {
         Game.Start();
         PopUpDialogBoxMenu<CampaignMenu>.InitAndShowMenu(null, null, true);
@@ -153,7 +153,7 @@ public class MoreJobTests
     }
 
     [Fact]
-    public void Job24_SelfTestWritesThreeCopiesAndLoadsTheLastReadable()
+    public void SelfTestWritesThreeCopiesAndLoadsTheLastReadable()
     {
         var data = Game.Start();
         var first = File.ReadAllBytes(EnProfile(data, 1));

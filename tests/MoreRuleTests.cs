@@ -33,7 +33,7 @@ public class MoreRuleTests
     }
 
     [Fact]
-    public void Job25_InputChecksAsTheirCommentsSay()
+    public void InputChecksAsTheirCommentsSay()
     {
         Assert.True(InputMenu.IsText("12a"));
         Assert.False(InputMenu.IsText("123"));
