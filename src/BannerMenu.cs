@@ -20,7 +20,7 @@ public class BannerMenu : PopUpDialogBoxMenu<BannerMenu>
     public void Init(NativeBannerHandler btn)
     {
         Btn = btn;
-        var mparent = Banner.GetComponent<RectTransform>();
+        var bannerRect = Banner.GetComponent<RectTransform>();
         // Default close button position, overwritten below when a banner image exists.
         CloseBtn.localPosition = new Vector3(250.5f, 250, 0);
 
@@ -30,15 +30,15 @@ public class BannerMenu : PopUpDialogBoxMenu<BannerMenu>
         if (btn.Ad.getLandscapeBannerImage() != null)
         {
             CloseBtn.localPosition = new Vector3(250.5f, 295, 0);
-            mparent.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, 516);
-            mparent.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, 291);
+            bannerRect.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, 516);
+            bannerRect.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, 291);
             Banner.texture = btn.Ad.getLandscapeBannerImage();
         }
         else if (btn.Ad.getPortraitBannerImage() != null)
         {
             CloseBtn.localPosition = new Vector3(250.5f, 470, 0);
-            mparent.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, 318);
-            mparent.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, 650);
+            bannerRect.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, 318);
+            bannerRect.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, 650);
             Banner.texture = btn.Ad.getPortraitBannerImage();
         }
         else

@@ -113,10 +113,9 @@ public class MasureSystem : MonoBehaviour, IBeginDragHandler, IEndDragHandler, I
 
 				if ((cheackangle > LowerLimit) && (cheackangle < UpperLimit))
 				{
-					int SectorIndex = i;
 					if (PreviousSector != i)
 					{
-						PreviousSector = SectorIndex;
+						PreviousSector = i;
 						SoundManager.Manager.EnvSound.PlayOneShot(SoundManager.Manager.EnvironmentSounds[16].Sound, 1.0f);
 					}
 				}
@@ -127,8 +126,7 @@ public class MasureSystem : MonoBehaviour, IBeginDragHandler, IEndDragHandler, I
 	private void CheckRotation(float newRotation)
 	{
 		float oldRotation = wheelTransform.localEulerAngles.z;
-		float targetRotation = newRotation;
-		float Dir = targetRotation - oldRotation;
+		float Dir = newRotation - oldRotation;
 
 		// Wrapping into 0..360 makes a difference under 180 count as turning right, e.g. target 10
 		// from 350 gives 20.
